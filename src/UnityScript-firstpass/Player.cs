@@ -1,0 +1,380 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+[Serializable]
+public class Player : MonoBehaviour
+{
+    public virtual void Start()
+    {
+        this.loadScreen.gameObject.SetActiveRecursively(true);
+        this.load = true;
+        base.transform.position = new Vector3(0f, 0f, 200f);
+    }
+
+    public virtual void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.U))
+        {
+            base.StartCoroutine(this.Inv());
+        }
+        if (Input.GetKeyDown(KeyCode.N))
+        {
+            this.censor.gameObject.active = false;
+            this.censor2.gameObject.active = false;
+            this.girl.renderer.material.mainTexture = this.bikiniTexture;
+        }
+        if (this.load)
+        {
+            base.StartCoroutine(this.Load());
+        }
+    }
+
+    public virtual void FixedUpdate()
+    {
+        if (!this.death.gameObject.active)
+        {
+            this.Moves();
+        }
+        this.Turn();
+    }
+
+    public virtual void OnTriggerEnter(Collider other)
+    {
+        if ((!this.load && other.tag == "death" && !this.Invis) || (other.tag == "deathS" && !this.sliding && !this.Invis))
+        {
+            this.death.gameObject.active = true;
+            this.player.gameObject.active = false;
+            this.animator.SetBool("Jump", false);
+            this.swipeArea = false;
+            this.swipeRight = false;
+            this.swipeLeft = false;
+            this.turnPosR = false;
+            this.turnPosL = false;
+            this.turnPosT = false;
+            Vector3 position = base.transform.position;
+            position.y = 0f;
+            base.transform.position = position;
+            this.dir = 0;
+        }
+        if (other.tag == "invin")
+        {
+            other.gameObject.active = false;
+            base.StartCoroutine(this.Inv());
+        }
+    }
+
+    public virtual void Turn()
+    {
+        RaycastHit raycastHit = default(RaycastHit);
+        RaycastHit raycastHit2 = default(RaycastHit);
+        if (Physics.Raycast(base.transform.position, base.transform.forward, out raycastHit, 30f))
+        {
+            this.swipeArea = true;
+        }
+        if (Physics.Raycast(base.transform.position, base.transform.forward, out raycastHit2, 1f) && this.swipeArea)
+        {
+            if (raycastHit2.transform.tag == "turnPosR")
+            {
+                this.turnPosR = true;
+            }
+            if (raycastHit2.transform.tag == "turnPosL")
+            {
+                this.turnPosL = true;
+            }
+            if (raycastHit2.transform.tag == "turnPosT")
+            {
+                this.turnPosT = true;
+            }
+        }
+        if (Input.GetKeyDown(KeyCode.E) && !this.turnPosL)
+        {
+            this.swipeRight = true;
+        }
+        if (Input.GetKeyDown(KeyCode.Q) && !this.turnPosR)
+        {
+            this.swipeLeft = true;
+        }
+        if ((this.swipeRight && (this.turnPosR || this.turnPosT)) || (this.Invis && (this.turnPosR || this.turnPosT) && Time.time > this.nextTurn))
+        {
+            this.nextTurn = Time.time + this.duration;
+            this.right = true;
+            this.Rotate("Right");
+            this.swipeRight = false;
+            this.turnPosR = false;
+            this.turnPosT = false;
+        }
+        if ((this.swipeLeft && (this.turnPosL || this.turnPosT)) || (this.Invis && (this.turnPosL || this.turnPosT) && Time.time > this.nextTurn))
+        {
+            this.nextTurn = Time.time + this.duration;
+            this.left = true;
+            this.Rotate("Left");
+            this.swipeLeft = false;
+            this.turnPosL = false;
+            this.turnPosT = false;
+        }
+        int num = 0;
+        Touch[] touches = Input.touches;
+        for (int i = touches.Length; num < i; num++)
+        {
+            this.ctp = touches[num].position;
+            if (touches[num].phase == TouchPhase.Began)
+            {
+                this.startTouchPos = touches[num].position;
+            }
+            if (touches[num].phase == TouchPhase.Moved)
+            {
+                if (touches[num].position.x > this.startTouchPos.x + 30f)
+                {
+                    this.swipeRight = true;
+                }
+                if (touches[num].position.x < this.startTouchPos.x - 30f)
+                {
+                    this.swipeLeft = true;
+                }
+            }
+        }
+    }
+
+    public virtual void Rotate(string _dir)
+    {
+        if (_dir == "Left")
+        {
+            base.transform.eulerAngles += new Vector3(0f, -90f, 0f);
+        }
+        if (_dir == "Right")
+        {
+            base.transform.eulerAngles += new Vector3(0f, 90f, 0f);
+        }
+        if (_dir == "Left")
+        {
+            this.dir--;
+        }
+        else if (_dir == "Right")
+        {
+            this.dir++;
+        }
+        if (this.dir > 3)
+        {
+            this.dir = 0;
+        }
+        else if (this.dir < 0)
+        {
+            this.dir = 3;
+        }
+    }
+
+    public virtual void Moves()
+    {
+        this.animator.SetBool("Run", false);
+        if (this.gameStarted.gameObject.active && !this.death.gameObject.active)
+        {
+            this.moveSpeed += 0.5f * Time.deltaTime;
+            if (this.moveSpeed > 110f)
+            {
+                this.moveSpeed = 120f;
+            }
+            this.animator.SetBool("Idle", false);
+            if (!this.canStrafe)
+            {
+                base.StartCoroutine(this.startStrafe());
+            }
+            CharacterController component = (CharacterController)base.GetComponent(typeof(CharacterController));
+            if (component.isGrounded)
+            {
+                this.moveDirection1 =  (Vector3.forward);
+                this.moveDirection1 =  (base.transform.TransformDirection(this.moveDirection1));
+                this.moveDirection1 =  (this.moveDirection1 * this.moveSpeed);
+                if (Input.GetKeyDown(KeyCode.W))
+                {
+                    this.moveDirection1.y =  (this.jump);
+                }
+                if (Input.GetKeyDown(KeyCode.S))
+                {
+                    this.sliding = true;
+                    this.animator.SetBool("Run", false);
+                    this.animator.SetTrigger("Slide");
+                    base.StartCoroutine(this.Slide());
+                    return;
+                }
+            }
+            int num = 0;
+            Touch[] touches = Input.touches;
+            for (int i = touches.Length; num < i; num++)
+            {
+                if (touches[num].phase == TouchPhase.Began)
+                {
+                    this.startTouchPos = touches[num].position;
+                }
+                if (touches[num].phase == TouchPhase.Moved)
+                {
+                    if (component.isGrounded && touches[num].position.y > this.startTouchPos.y + 20f && touches[num].position.x >= this.startTouchPos.x - 50f && touches[num].position.x <= this.startTouchPos.x + 50f)
+                    {
+                        this.moveDirection1.y =  (this.jump);
+                    }
+                    if (component.isGrounded && touches[num].position.y < this.startTouchPos.y - 20f && !this.sliding && touches[num].position.x >= this.startTouchPos.x - 50f && touches[num].position.x <= this.startTouchPos.x + 50f)
+                    {
+                        this.sliding = true;
+                        this.animator.SetBool("Run", false);
+                        this.animator.SetTrigger("Slide");
+                        base.StartCoroutine(this.Slide());
+                        return;
+                    }
+                }
+            }
+            this.moveDirection =  (new Vector3(Input.GetAxis("Horizontal"), 0f, 0f));
+            if (Application.platform == RuntimePlatform.Android && this.canStrafe)
+            {
+                this.moveDirection.x =  (Input.acceleration.x);
+            }
+            this.moveDirection =  (base.transform.TransformDirection(this.moveDirection));
+            this.moveDirection =  (this.moveDirection * this.strafeSpeed);
+            this.moveDirection1.y = this.moveDirection1.y - this.gravity * Time.deltaTime;
+            component.Move(this.moveDirection * Time.deltaTime);
+            component.Move(this.moveDirection1 * Time.deltaTime);
+            if (component.isGrounded)
+            {
+                this.animator.SetBool("Run", true);
+                this.animator.SetBool("Jump", false);
+            }
+            if (!component.isGrounded)
+            {
+                this.animator.SetBool("Run", false);
+                this.animator.SetBool("Jump", true);
+            }
+        }
+    }
+
+    public virtual IEnumerator Slide()
+    {
+        yield return new WaitForSeconds(1f);
+        this.sliding = false;
+    }
+
+    public virtual IEnumerator startStrafe()
+    {
+        yield return new WaitForSeconds(1f);
+        this.canStrafe = true;
+    }
+
+    public virtual IEnumerator Inv()
+    {
+        this.previousTexture = this.girl.renderer.material.mainTexture;
+        this.girl.renderer.material.mainTexture = this.invinTexture;
+        Physics.IgnoreLayerCollision(0, 9, true);
+        this.lastMoveSpeed = this.moveSpeed;
+        this.moveSpeed = 120f;
+        this.Invis = true;
+        yield return new WaitForSeconds(10f);
+        this.moveSpeed = this.lastMoveSpeed;
+        this.girl.gameObject.active = false;
+        yield return new WaitForSeconds(0.25f);
+        this.girl.gameObject.active = true;
+        yield return new WaitForSeconds(0.25f);
+        this.girl.gameObject.active = false;
+        yield return new WaitForSeconds(0.25f);
+        this.girl.gameObject.active = true;
+        yield return new WaitForSeconds(0.25f);
+        this.girl.gameObject.active = false;
+        yield return new WaitForSeconds(0.25f);
+        this.girl.gameObject.active = true;
+        yield return new WaitForSeconds(0.25f);
+        this.girl.gameObject.active = false;
+        yield return new WaitForSeconds(0.25f);
+        this.girl.gameObject.active = true;
+        this.girl.renderer.material.mainTexture = this.previousTexture;
+        Physics.IgnoreLayerCollision(0, 9, false);
+        this.Invis = false;
+        yield break;
+    }
+
+    public virtual IEnumerator Load()
+    {
+        this.right = true;
+        this.left = true;
+        yield return null;
+        this.right = false;
+        this.left = false;
+        base.transform.position = new Vector3(0f, 0f, -30f);
+        this.load = false;
+        yield return new WaitForSeconds(0.5f);
+        this.loadScreen.gameObject.SetActiveRecursively(false);
+        yield break;
+    }
+
+    public Transform player;
+
+    public Transform playerBody;
+
+    public GameObject girl;
+
+    public GameObject loadScreen;
+
+    public Texture bikiniTexture;
+
+    public Texture invinTexture;
+
+    public Texture previousTexture;
+
+    public GameObject gameStarted;
+
+    public GameObject death;
+
+    public GameObject censor;
+
+    public GameObject censor2;
+
+    public Transform turn;
+
+    public float moveSpeed;
+
+    public float lastMoveSpeed;
+
+    public float strafeSpeed;
+
+    public float jump;
+
+    public float gravity;
+
+    private int duration = 2;
+
+    private float nextTurn;
+
+    public int dir;
+
+    public bool swipeArea;
+
+    public bool turnPosR;
+
+    public bool turnPosL;
+
+    public bool turnPosT;
+
+    public bool swipeLeft;
+
+    public bool swipeRight;
+
+    public bool canMove = true;
+
+    public bool canStrafe;
+
+    public bool right;
+
+    public bool left;
+
+    public bool sliding;
+
+    public bool Invis;
+
+    public bool load;
+
+    private Vector2 startTouchPos;
+
+    private Vector2 ctp;
+
+    private Vector3 moveDirection = Vector3.zero;
+
+    private Vector3 moveDirection1 =  Vector3.forward;
+
+    public Animator animator;
+}
