@@ -194,8 +194,8 @@ public class pathSpawner : MonoBehaviour
 			if(canSpawn)
 			{
 				canSpawn=false;
-				var spawnedType = Random.Range(1,5);
-				var bonus = Random.Range(1,20);
+				var spawnedType = Random.Range(1,6);
+				var bonus = Random.Range(1,21);
 				if(spawnedType == 5)
 				{
 					invin.gameObject.active = true;
