@@ -29,18 +29,19 @@ namespace UnityEngine
     {
         public bool isGrounded;
 
-        // Moves up to the first solid box in the way, keeps to the ground at y = 0,
+        // Moves along each axis up to the first solid box in the way, sliding along it, keeps to the ground at y = 0,
         // and sends OnTriggerEnter to its behaviours for each trigger box that it comes into.
         public void Move(Vector3 motion)
         {
             Vector3 from = transform.position, to = from;
             List<Collider> others = live.Where(c => c.gameObject != gameObject).ToList();
-            float length = motion.magnitude;
-            if (length > 0)
+            foreach (Vector3 step in new[] { new Vector3(motion.x, 0, 0), new Vector3(0, motion.y, 0), new Vector3(0, 0, motion.z) })
             {
-                Vector3 direction = motion * (1 / length);
-                foreach (Collider solid in others.Where(c => !c.isTrigger)) length = Math.Min(length, Math.Max(0, solid.Enter(from, direction) - 0.01f));
-                to = from + direction * length;
+                float length = step.magnitude;
+                if (length == 0) continue;
+                Vector3 direction = step * (1 / length);
+                foreach (Collider solid in others.Where(c => !c.isTrigger)) length = Math.Min(length, Math.Max(0, solid.Enter(to, direction) - 0.01f));
+                to += direction * length;
             }
             isGrounded = to.y <= 0;
             if (isGrounded) to.y = 0;
