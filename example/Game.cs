@@ -34,6 +34,7 @@ public class Game
         player = runner.AddComponent<Player>();
         spawner = runner.AddComponent<pathSpawner>();
         player.animator = runner.AddComponent<Animator>();
+        player.animator.SetBool("Idle", true);
         player.player = player.playerBody = Make("body", runner, Vector3.zero).transform;
         player.girl = Make("girl", player.player.gameObject, Vector3.zero);
         player.girl.AddComponent<Renderer>().material.mainTexture = new Texture { name = "girl" };
