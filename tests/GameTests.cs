@@ -216,6 +216,7 @@ public class GameTests
     {
         Game game = Play("30", "start", "1");
         Assert.False(game.spawner.bale.gameObject.active);
+        Assert.Equal(100 - 50 * 0.62f, game.spawner.bale.position.z, 1);
         game.Command("261");
         Assert.False(game.spawner.pathFirst);
         Assert.Equal("currentTurn", game.spawner.currentTurn.tag);

@@ -12,7 +12,7 @@ namespace UnityEngine
         public Vector3 size = new Vector3(1, 1, 1);
         public bool isTrigger;
 
-        internal static IEnumerable<Collider> live => Engine.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).ToList();
+        internal static IEnumerable<Collider> live => Engine.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>());
 
         // How far along the ray (a unit direction) it comes into the box: infinity when it misses or starts inside.
         internal float Enter(Vector3 origin, Vector3 direction)
