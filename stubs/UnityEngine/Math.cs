@@ -21,6 +21,7 @@ namespace UnityEngine
         public static Vector3 back => new Vector3(0, 0, -1);
         public static Vector3 zero => new Vector3(0, 0, 0);
         public float magnitude => Numeric.Length();
+        public Vector3 normalized => this * (1 / magnitude);
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);

@@ -39,7 +39,7 @@ namespace UnityEngine
             {
                 float length = step.magnitude;
                 if (length == 0) continue;
-                Vector3 direction = step * (1 / length);
+                Vector3 direction = step.normalized;
                 foreach (Collider solid in others.Where(c => !c.isTrigger)) length = Math.Min(length, Math.Max(0, solid.Enter(to, direction) - 0.01f));
                 to += direction * length;
             }
@@ -48,7 +48,8 @@ namespace UnityEngine
             transform.position = to;
             float way = (to - from).magnitude;
             if (way == 0) return;
-            foreach (Collider trigger in others.Where(c => c.isTrigger && c.Enter(from, (to - from) * (1 / way)) <= way))
+            Vector3 path = (to - from).normalized;
+            foreach (Collider trigger in others.Where(c => c.isTrigger && c.Enter(from, path) <= way))
             {
                 foreach (MonoBehaviour behaviour in gameObject.components.OfType<MonoBehaviour>().ToList()) Engine.Send(behaviour, "OnTriggerEnter", trigger);
             }
@@ -68,7 +69,7 @@ namespace UnityEngine
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = default;
-            Vector3 unit = direction * (1 / direction.magnitude);
+            Vector3 unit = direction.normalized;
             foreach (Collider collider in Collider.live)
             {
                 float distance = collider.Enter(origin, unit);
