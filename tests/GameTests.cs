@@ -98,6 +98,14 @@ public class GameTests
         Assert.False(game.player.Invis || Physics.GetIgnoreLayerCollision(0, 9));
         game = Play("30", "start", "U", "150");
         Assert.Equal(3, game.player.dir);
+        // A second U while invincible, before or during the blinking, runs its own full time and then puts back the first texture and speed.
+        game = Play("30", "U", "550", "U", "450");
+        Assert.True(game.player.Invis && game.player.moveSpeed == 120);
+        game = Play("30", "U", "250", "U", "450");
+        Assert.True(game.player.Invis && game.player.moveSpeed == 120);
+        game.Command("200");
+        Assert.Equal("girl", game.player.girl.renderer.material.mainTexture.name);
+        Assert.True(!game.player.Invis && game.player.moveSpeed == 50);
     }
 
     [Fact]
@@ -130,6 +138,8 @@ public class GameTests
     {
         Game game = Play("1", "N", "1");
         Assert.False(game.player.censor.active || game.player.censor2.active);
+        Assert.Equal("bikini", game.player.girl.renderer.material.mainTexture.name);
+        game = Play("30", "U", "1", "N", "700");
         Assert.Equal("bikini", game.player.girl.renderer.material.mainTexture.name);
     }
 

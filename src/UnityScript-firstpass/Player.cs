@@ -23,6 +23,7 @@ public class Player : MonoBehaviour
             this.censor.gameObject.active = false;
             this.censor2.gameObject.active = false;
             this.girl.renderer.material.mainTexture = this.bikiniTexture;
+            this.previousTexture = this.bikiniTexture;
         }
         if (this.load)
         {
@@ -259,13 +260,21 @@ public class Player : MonoBehaviour
 
     public virtual IEnumerator Inv()
     {
-        this.previousTexture = this.girl.renderer.material.mainTexture;
+        if (!this.Invis)
+        {
+            this.previousTexture = this.girl.renderer.material.mainTexture;
+            this.lastMoveSpeed = this.moveSpeed;
+        }
         this.girl.renderer.material.mainTexture = this.invinTexture;
         Physics.IgnoreLayerCollision(0, 9, true);
-        this.lastMoveSpeed = this.moveSpeed;
         this.moveSpeed = 120f;
         this.Invis = true;
+        int run = ++this.invRuns;
         yield return new WaitForSeconds(10f);
+        if (run != this.invRuns)
+        {
+            yield break;
+        }
         this.moveSpeed = this.lastMoveSpeed;
         this.girl.gameObject.active = false;
         yield return new WaitForSeconds(0.25f);
@@ -282,6 +291,10 @@ public class Player : MonoBehaviour
         this.girl.gameObject.active = false;
         yield return new WaitForSeconds(0.25f);
         this.girl.gameObject.active = true;
+        if (run != this.invRuns)
+        {
+            yield break;
+        }
         this.girl.renderer.material.mainTexture = this.previousTexture;
         Physics.IgnoreLayerCollision(0, 9, false);
         this.Invis = false;
@@ -329,6 +342,8 @@ public class Player : MonoBehaviour
     public float moveSpeed;
 
     public float lastMoveSpeed;
+
+    private int invRuns;
 
     public float strafeSpeed;
 
