@@ -53,13 +53,23 @@ public class GameTests
     [Fact]
     public void WJumpsAndSSlidesForASecond()
     {
-        Game game = Play("30", "start", "10", "W", "10");
+        Game game = Play("30", "start", "10", "W", "11");
         Assert.True(Position(game).y > 3 && game.player.animator.GetBool("Jump") && !game.player.animator.GetBool("Run"));
         Output(game, "50", "S");
-        Assert.Contains("animator trigger Slide", game.Command("1"));
+        Assert.Contains("animator trigger Slide", game.Command("2"));
         Assert.True(game.player.sliding);
         game.Command("50");
         Assert.False(game.player.sliding);
+        // A press is kept for the next physics step, though its frame is too short for one, and is handled once in a long frame.
+        Input.keysDown.Add(KeyCode.W);
+        Engine.Frame(0.01f);
+        Engine.Frame(0.01f);
+        Assert.True(Position(game).y > 0);
+        game.Command("50");
+        Input.keysDown.Add(KeyCode.S);
+        Engine.Frame(0.04f);
+        Engine.Frame(0.02f);
+        Assert.Single(game.player.animator.triggers, "Slide");
     }
 
     [Fact]
@@ -76,9 +86,9 @@ public class GameTests
     [Fact]
     public void AtTheCornerQTurnsLeftAndHandsTheTurnToTheSpawner()
     {
-        Game game = Play("30", "start", "262");
+        Game game = Play("30", "start", "261");
         Assert.True(game.player.turnPosL);
-        string output = Output(game, "Q", "1");
+        string output = Output(game, "Q", "2");
         Assert.Equal(3, game.player.dir);
         Assert.Equal(270, game.player.transform.eulerAngles.y, 1);
         Assert.Contains("created turnRight(Clone) at (-280.0, 0.0, 220.0) yaw 180", output);
@@ -111,7 +121,7 @@ public class GameTests
     [Fact]
     public void RunningIntoTheInvinPickupHidesItAndGivesInvincibility()
     {
-        Game game = Play("30", "start", "262", "Q", "1", "170", "S", "30");
+        Game game = Play("30", "start", "261", "Q", "2", "169", "S", "31");
         Near(new Vector3(-210, 6, 220), game.spawner.invin.position);
         Assert.False(game.spawner.invin.gameObject.active);
         Assert.True(game.player.Invis && !game.player.death.active);
@@ -193,7 +203,7 @@ public class GameTests
     [Fact]
     public void AfterATurnMoneyAndBarriersAreSetAlongTheNewStraight()
     {
-        Game game = Play("30", "start", "262", "Q", "1");
+        Game game = Play("30", "start", "261", "Q", "2");
         Near(new Vector3(-140, 1.1f, 220), game.spawner.money.position);
         Assert.Equal(270, game.spawner.money.eulerAngles.y, 1);
         GameObject[] coins = { game.spawner.money1, game.spawner.money2, game.spawner.money3, game.spawner.money4, game.spawner.money5, game.spawner.money6 };
@@ -227,11 +237,11 @@ public class GameTests
         Game game = Play("30", "start", "1");
         Assert.False(game.spawner.bale.gameObject.active);
         Assert.Equal(100 - 50 * 0.62f, game.spawner.bale.position.z, 1);
-        game.Command("261");
+        game.Command("260");
         Assert.False(game.spawner.pathFirst);
         Assert.Equal("currentTurn", game.spawner.currentTurn.tag);
         Assert.NotNull(game.spawner.currentTurn.parent);
-        string output = Output(game, "Q", "1", "170", "S", "30");
+        string output = Output(game, "Q", "2", "169", "S", "31");
         Assert.Contains("destroyed turnLeft(Clone) at (0.0, 0.0, 220.0)", output);
         Assert.Contains("hidden barrierB", output);
         foreach (string flag in new[] { "turnT", "turnR", "turnL" })
@@ -267,10 +277,10 @@ public class GameTests
     {
         Game game = Play("30");
         game.player.turnPosR = true;
-        Output(game, "Q", "1");
+        Output(game, "Q", "2");
         game.player.turnPosR = false;
         game.player.turnPosL = true;
-        Output(game, "E", "1");
+        Output(game, "E", "2");
         Assert.Equal(0, game.player.dir);
         Assert.Equal(0, game.player.transform.eulerAngles.y, 1);
     }

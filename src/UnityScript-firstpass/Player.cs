@@ -29,6 +29,10 @@ public class Player : MonoBehaviour
         {
             base.StartCoroutine(this.Load());
         }
+        this.jumpKey |= Input.GetKeyDown(KeyCode.W);
+        this.slideKey |= Input.GetKeyDown(KeyCode.S);
+        this.rightKey |= Input.GetKeyDown(KeyCode.E);
+        this.leftKey |= Input.GetKeyDown(KeyCode.Q);
     }
 
     public virtual void FixedUpdate()
@@ -38,6 +42,7 @@ public class Player : MonoBehaviour
             this.Moves();
         }
         this.Turn();
+        this.jumpKey = this.slideKey = this.rightKey = this.leftKey = false;
     }
 
     public virtual void OnTriggerEnter(Collider other)
@@ -88,11 +93,11 @@ public class Player : MonoBehaviour
                 this.turnPosT = true;
             }
         }
-        if (Input.GetKeyDown(KeyCode.E) && !this.turnPosL)
+        if (this.rightKey && !this.turnPosL)
         {
             this.swipeRight = true;
         }
-        if (Input.GetKeyDown(KeyCode.Q) && !this.turnPosR)
+        if (this.leftKey && !this.turnPosR)
         {
             this.swipeLeft = true;
         }
@@ -186,11 +191,11 @@ public class Player : MonoBehaviour
                 this.moveDirection1 =  (Vector3.forward);
                 this.moveDirection1 =  (base.transform.TransformDirection(this.moveDirection1));
                 this.moveDirection1 =  (this.moveDirection1 * this.moveSpeed);
-                if (Input.GetKeyDown(KeyCode.W))
+                if (this.jumpKey)
                 {
                     this.moveDirection1.y =  (this.jump);
                 }
-                if (Input.GetKeyDown(KeyCode.S))
+                if (this.slideKey)
                 {
                     this.sliding = true;
                     this.animator.SetBool("Run", false);
@@ -382,6 +387,14 @@ public class Player : MonoBehaviour
     public bool Invis;
 
     public bool load;
+
+    private bool jumpKey;
+
+    private bool slideKey;
+
+    private bool rightKey;
+
+    private bool leftKey;
 
     private Vector2 startTouchPos;
 

@@ -15,12 +15,14 @@ namespace UnityEngine
         public static readonly List<GameObject> scene = new List<GameObject>();
         static readonly List<Routine> routines = new List<Routine>();
         static int frames;
+        static double clock, fixedClock;
 
         public static void Reset()
         {
             scene.Clear();
             routines.Clear();
             frames = 0;
+            clock = fixedClock = 0;
             Time.time = 0;
             Input.keysDown.Clear();
             Input.horizontal = 0;
@@ -30,23 +32,26 @@ namespace UnityEngine
             Physics.Reset();
         }
 
-        // Plays one frame: Start once on each behaviour, then FixedUpdate, then Update of the behaviours
-        // on active objects, then the coroutines that are due; a key goes down for this frame only.
-        public static void Frame()
+        // Plays one frame of the given length: Start once on each behaviour, then FixedUpdate for each physics step of
+        // frameLength that falls in the frame (none, one or more), then Update of the behaviours on active objects,
+        // then the coroutines that are due; a key goes down for this frame only.
+        public static void Frame(float length = frameLength)
         {
             frames++;
-            Time.time = frames * frameLength;
-            Time.deltaTime = frameLength;
+            clock += length;
+            Time.time = (float)clock;
             List<MonoBehaviour> behaviours = scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
             foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.started))
             {
                 behaviour.started = true;
                 Send(behaviour, "Start");
             }
-            foreach (string message in new[] { "FixedUpdate", "Update" })
+            for (Time.deltaTime = frameLength; fixedClock + frameLength <= clock + 0.0001; fixedClock += frameLength)
             {
-                foreach (MonoBehaviour behaviour in behaviours.Where(b => b.gameObject.activeInHierarchy)) Send(behaviour, message);
+                foreach (MonoBehaviour behaviour in behaviours.Where(b => b.gameObject.activeInHierarchy)) Send(behaviour, "FixedUpdate");
             }
+            Time.deltaTime = length;
+            foreach (MonoBehaviour behaviour in behaviours.Where(b => b.gameObject.activeInHierarchy)) Send(behaviour, "Update");
             foreach (Routine routine in routines.ToList())
             {
                 if (routine.frame < frames && Time.time >= routine.wake - 0.0001f && !routine.Next()) routines.Remove(routine);
