@@ -72,9 +72,8 @@ public class Player : MonoBehaviour
 
     public virtual void Turn()
     {
-        RaycastHit raycastHit = default(RaycastHit);
-        RaycastHit raycastHit2 = default(RaycastHit);
-        if (Physics.Raycast(base.transform.position, base.transform.forward, out raycastHit, 30f))
+        RaycastHit raycastHit2;
+        if (Physics.Raycast(base.transform.position, base.transform.forward, out _, 30f))
         {
             this.swipeArea = true;
         }
@@ -119,22 +118,20 @@ public class Player : MonoBehaviour
             this.turnPosL = false;
             this.turnPosT = false;
         }
-        int num = 0;
-        Touch[] touches = Input.touches;
-        for (int i = touches.Length; num < i; num++)
+        foreach (Touch touch in Input.touches)
         {
-            this.ctp = touches[num].position;
-            if (touches[num].phase == TouchPhase.Began)
+            this.ctp = touch.position;
+            if (touch.phase == TouchPhase.Began)
             {
-                this.startTouchPos = touches[num].position;
+                this.startTouchPos = touch.position;
             }
-            if (touches[num].phase == TouchPhase.Moved)
+            if (touch.phase == TouchPhase.Moved)
             {
-                if (touches[num].position.x > this.startTouchPos.x + 30f)
+                if (touch.position.x > this.startTouchPos.x + 30f)
                 {
                     this.swipeRight = true;
                 }
-                if (touches[num].position.x < this.startTouchPos.x - 30f)
+                if (touch.position.x < this.startTouchPos.x - 30f)
                 {
                     this.swipeLeft = true;
                 }
@@ -185,15 +182,15 @@ public class Player : MonoBehaviour
             {
                 base.StartCoroutine(this.startStrafe());
             }
-            CharacterController component = (CharacterController)base.GetComponent(typeof(CharacterController));
+            CharacterController component = base.GetComponent<CharacterController>();
             if (component.isGrounded)
             {
-                this.moveDirection1 =  (Vector3.forward);
-                this.moveDirection1 =  (base.transform.TransformDirection(this.moveDirection1));
-                this.moveDirection1 =  (this.moveDirection1 * this.moveSpeed);
+                this.moveDirection1 = Vector3.forward;
+                this.moveDirection1 = base.transform.TransformDirection(this.moveDirection1);
+                this.moveDirection1 = this.moveDirection1 * this.moveSpeed;
                 if (this.jumpKey)
                 {
-                    this.moveDirection1.y =  (this.jump);
+                    this.moveDirection1.y = this.jump;
                 }
                 if (this.slideKey)
                 {
@@ -204,21 +201,19 @@ public class Player : MonoBehaviour
                     return;
                 }
             }
-            int num = 0;
-            Touch[] touches = Input.touches;
-            for (int i = touches.Length; num < i; num++)
+            foreach (Touch touch in Input.touches)
             {
-                if (touches[num].phase == TouchPhase.Began)
+                if (touch.phase == TouchPhase.Began)
                 {
-                    this.startTouchPos = touches[num].position;
+                    this.startTouchPos = touch.position;
                 }
-                if (touches[num].phase == TouchPhase.Moved)
+                if (touch.phase == TouchPhase.Moved)
                 {
-                    if (component.isGrounded && touches[num].position.y > this.startTouchPos.y + 20f && touches[num].position.x >= this.startTouchPos.x - 50f && touches[num].position.x <= this.startTouchPos.x + 50f)
+                    if (component.isGrounded && touch.position.y > this.startTouchPos.y + 20f && touch.position.x >= this.startTouchPos.x - 50f && touch.position.x <= this.startTouchPos.x + 50f)
                     {
-                        this.moveDirection1.y =  (this.jump);
+                        this.moveDirection1.y = this.jump;
                     }
-                    if (component.isGrounded && touches[num].position.y < this.startTouchPos.y - 20f && !this.sliding && touches[num].position.x >= this.startTouchPos.x - 50f && touches[num].position.x <= this.startTouchPos.x + 50f)
+                    if (component.isGrounded && touch.position.y < this.startTouchPos.y - 20f && !this.sliding && touch.position.x >= this.startTouchPos.x - 50f && touch.position.x <= this.startTouchPos.x + 50f)
                     {
                         this.sliding = true;
                         this.animator.SetBool("Run", false);
@@ -228,14 +223,14 @@ public class Player : MonoBehaviour
                     }
                 }
             }
-            this.moveDirection =  (new Vector3(Input.GetAxis("Horizontal"), 0f, 0f));
+            this.moveDirection = new Vector3(Input.GetAxis("Horizontal"), 0f, 0f);
             if (Application.platform == RuntimePlatform.Android && this.canStrafe)
             {
-                this.moveDirection.x =  (Input.acceleration.x);
+                this.moveDirection.x = Input.acceleration.x;
             }
-            this.moveDirection =  (base.transform.TransformDirection(this.moveDirection));
-            this.moveDirection =  (this.moveDirection * this.strafeSpeed);
-            this.moveDirection1.y = this.moveDirection1.y - this.gravity * Time.deltaTime;
+            this.moveDirection = base.transform.TransformDirection(this.moveDirection);
+            this.moveDirection = this.moveDirection * this.strafeSpeed;
+            this.moveDirection1.y -= this.gravity * Time.deltaTime;
             component.Move(this.moveDirection * Time.deltaTime);
             component.Move(this.moveDirection1 * Time.deltaTime);
             if (component.isGrounded)
@@ -303,7 +298,6 @@ public class Player : MonoBehaviour
         this.girl.renderer.material.mainTexture = this.previousTexture;
         Physics.IgnoreLayerCollision(0, 9, false);
         this.Invis = false;
-        yield break;
     }
 
     public virtual IEnumerator Load()
@@ -317,7 +311,6 @@ public class Player : MonoBehaviour
         this.load = false;
         yield return new WaitForSeconds(0.5f);
         this.loadScreen.gameObject.SetActiveRecursively(false);
-        yield break;
     }
 
     public Transform player;
@@ -402,7 +395,7 @@ public class Player : MonoBehaviour
 
     private Vector3 moveDirection = Vector3.zero;
 
-    private Vector3 moveDirection1 =  Vector3.forward;
+    private Vector3 moveDirection1 = Vector3.forward;
 
     public Animator animator;
 }

@@ -85,7 +85,6 @@ namespace UnityEngine
         public string tag => gameObject.tag;
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.components.FirstOrDefault(type.IsInstanceOfType);
 
         internal Component Copy(GameObject owner)
         {
