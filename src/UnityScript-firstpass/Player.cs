@@ -72,22 +72,22 @@ public class Player : MonoBehaviour
 
     public virtual void Turn()
     {
-        RaycastHit raycastHit2;
+        RaycastHit nearHit;
         if (Physics.Raycast(base.transform.position, base.transform.forward, out _, 30f))
         {
             this.swipeArea = true;
         }
-        if (Physics.Raycast(base.transform.position, base.transform.forward, out raycastHit2, 1f) && this.swipeArea)
+        if (Physics.Raycast(base.transform.position, base.transform.forward, out nearHit, 1f) && this.swipeArea)
         {
-            if (raycastHit2.transform.tag == "turnPosR")
+            if (nearHit.transform.tag == "turnPosR")
             {
                 this.turnPosR = true;
             }
-            if (raycastHit2.transform.tag == "turnPosL")
+            if (nearHit.transform.tag == "turnPosL")
             {
                 this.turnPosL = true;
             }
-            if (raycastHit2.transform.tag == "turnPosT")
+            if (nearHit.transform.tag == "turnPosT")
             {
                 this.turnPosT = true;
             }
@@ -120,7 +120,7 @@ public class Player : MonoBehaviour
         }
         foreach (Touch touch in Input.touches)
         {
-            this.ctp = touch.position;
+            this.currentTouchPos = touch.position;
             if (touch.phase == TouchPhase.Began)
             {
                 this.startTouchPos = touch.position;
@@ -182,15 +182,15 @@ public class Player : MonoBehaviour
             {
                 base.StartCoroutine(this.startStrafe());
             }
-            CharacterController component = base.GetComponent<CharacterController>();
-            if (component.isGrounded)
+            CharacterController controller = base.GetComponent<CharacterController>();
+            if (controller.isGrounded)
             {
-                this.moveDirection1 = Vector3.forward;
-                this.moveDirection1 = base.transform.TransformDirection(this.moveDirection1);
-                this.moveDirection1 = this.moveDirection1 * this.moveSpeed;
+                this.runDirection = Vector3.forward;
+                this.runDirection = base.transform.TransformDirection(this.runDirection);
+                this.runDirection = this.runDirection * this.moveSpeed;
                 if (this.jumpKey)
                 {
-                    this.moveDirection1.y = this.jump;
+                    this.runDirection.y = this.jump;
                 }
                 if (this.slideKey)
                 {
@@ -209,11 +209,11 @@ public class Player : MonoBehaviour
                 }
                 if (touch.phase == TouchPhase.Moved)
                 {
-                    if (component.isGrounded && touch.position.y > this.startTouchPos.y + 20f && touch.position.x >= this.startTouchPos.x - 50f && touch.position.x <= this.startTouchPos.x + 50f)
+                    if (controller.isGrounded && touch.position.y > this.startTouchPos.y + 20f && touch.position.x >= this.startTouchPos.x - 50f && touch.position.x <= this.startTouchPos.x + 50f)
                     {
-                        this.moveDirection1.y = this.jump;
+                        this.runDirection.y = this.jump;
                     }
-                    if (component.isGrounded && touch.position.y < this.startTouchPos.y - 20f && !this.sliding && touch.position.x >= this.startTouchPos.x - 50f && touch.position.x <= this.startTouchPos.x + 50f)
+                    if (controller.isGrounded && touch.position.y < this.startTouchPos.y - 20f && !this.sliding && touch.position.x >= this.startTouchPos.x - 50f && touch.position.x <= this.startTouchPos.x + 50f)
                     {
                         this.sliding = true;
                         this.animator.SetBool("Run", false);
@@ -230,15 +230,15 @@ public class Player : MonoBehaviour
             }
             this.moveDirection = base.transform.TransformDirection(this.moveDirection);
             this.moveDirection = this.moveDirection * this.strafeSpeed;
-            this.moveDirection1.y -= this.gravity * Time.deltaTime;
-            component.Move(this.moveDirection * Time.deltaTime);
-            component.Move(this.moveDirection1 * Time.deltaTime);
-            if (component.isGrounded)
+            this.runDirection.y -= this.gravity * Time.deltaTime;
+            controller.Move(this.moveDirection * Time.deltaTime);
+            controller.Move(this.runDirection * Time.deltaTime);
+            if (controller.isGrounded)
             {
                 this.animator.SetBool("Run", true);
                 this.animator.SetBool("Jump", false);
             }
-            if (!component.isGrounded)
+            if (!controller.isGrounded)
             {
                 this.animator.SetBool("Run", false);
                 this.animator.SetBool("Jump", true);
@@ -391,11 +391,11 @@ public class Player : MonoBehaviour
 
     private Vector2 startTouchPos;
 
-    private Vector2 ctp;
+    private Vector2 currentTouchPos;
 
     private Vector3 moveDirection = Vector3.zero;
 
-    private Vector3 moveDirection1 = Vector3.forward;
+    private Vector3 runDirection = Vector3.forward;
 
     public Animator animator;
 }
