@@ -493,8 +493,7 @@ public class pathSpawner : MonoBehaviour
 	}
 	public virtual IEnumerator DestroyFirst () 
 	{
-		var status = true;
-		if(gameStarted.gameObject.active == status)
+		if(gameStarted.gameObject.active)
 		{
 		yield return new WaitForSeconds(5);
 		Destroy(pathFirst);
