@@ -1,4 +1,4 @@
-// Each job of ../shared/jobs.md, played through the example's scene on the stand-in engine, then the rules that the jobs rest on.
+// The game played through the example's scene on the stand-in engine: what it does, then the rules that it rests on.
 using System.Linq;
 using UnityEngine;
 using Xunit;
